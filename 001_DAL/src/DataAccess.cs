@@ -1,0 +1,45 @@
+using System.Data.Common;
+
+namespace DAL
+{
+    public abstract class DataAccess
+    {
+        /// <summary>
+        /// Always returns the same fixed setting, using Windows authentication.
+        /// </summary>
+        public string ConnectionString { 
+            get {
+                return @"Data Source =dbhost.example\SQLINSTANCE; Initial Catalog = NodeByWCF; Integrated Security=true ";
+             } 
+        }
+
+
+        /// <summary>
+        /// Caller must supply an open connection on cmd; returns rows affected.
+        /// </summary>
+        protected int ExecuteNonQuery(DbCommand cmd)
+        {
+            int result = cmd.ExecuteNonQuery();
+            return result;
+        }
+        protected System.Data.IDataReader ExecuteReader(System.Data.Common.DbCommand cmd)
+        {
+            return ExecuteReader(cmd, System.Data.CommandBehavior.Default);
+        }
+        /// <summary>
+        /// Caller owns the returned reader and must dispose it.
+        /// </summary>
+        protected System.Data.IDataReader ExecuteReader(System.Data.Common.DbCommand cmd, System.Data.CommandBehavior behavior)
+        {
+            return cmd.ExecuteReader(behavior);
+        }
+        /// <summary>
+        /// Returns the first column of the first row, or null when there are no rows.
+        /// </summary>
+        protected object ExecuteScalar(System.Data.Common.DbCommand cmd)
+        {
+            object result = cmd.ExecuteScalar();
+            return result;
+        }
+    }
+}
