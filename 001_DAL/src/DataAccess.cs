@@ -1,3 +1,4 @@
+using System.Configuration;
 using System.Data.Common;
 
 namespace DAL
@@ -5,11 +6,11 @@ namespace DAL
     public abstract class DataAccess
     {
         /// <summary>
-        /// Always returns the same fixed setting, using Windows authentication.
+        /// Returns the NodeByWCF connection string from the site's Web.config.
         /// </summary>
         public string ConnectionString { 
             get {
-                return @"Data Source =dbhost.example\SQLINSTANCE; Initial Catalog = NodeByWCF; Integrated Security=true ";
+                return ConfigurationManager.ConnectionStrings["NodeByWCF"].ConnectionString;
              } 
         }
 

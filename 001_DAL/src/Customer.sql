@@ -1,0 +1,1 @@
+CREATE TABLE Customer (ID int NOT NULL PRIMARY KEY, Name nvarchar(100) NULL);
