@@ -4,13 +4,13 @@
 set -e
 cd "$(dirname "$0")"
 PORT=${PORT:-8080} db=${DB:-data/NodeByWCF.db}
-site=$PWD/002_WebApplication/src
+site=$PWD/WebApplication
 run=$(mktemp -d)
 trap 'exit' INT TERM
 trap 'kill $(jobs -p) 2>/dev/null; wait; rm -rf "$run"' EXIT
 dotnet build -v q "$site" >&2
 mkdir -p "$(dirname "$db")"
-[ -f "$db" ] || sqlite3 "$db" < 001_DAL/src/Customer.sql
+[ -f "$db" ] || sqlite3 "$db" < DAL/Customer.sql
 mcs -r:Mono.Data.Sqlite -r:System.Data -out:"$run/SqlServer.exe" stubs/SqlServer.cs
 mono "$run/SqlServer.exe" "$(grep -o '127.0.0.1,[0-9]*' "$site/Web.config" | cut -d, -f2)" "$db" &
 cat > "$run/nginx.conf" <<EOF

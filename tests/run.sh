@@ -2,7 +2,7 @@
 # Starts the service as the README does and calls each job over HTTP.
 cd "$(dirname "$0")/.."
 export PORT=18080 DB=$(mktemp -u)
-sqlite3 "$DB" < 001_DAL/src/Customer.sql
+sqlite3 "$DB" < DAL/Customer.sql
 sqlite3 "$DB" "INSERT INTO Customer VALUES (1, 'Ann'), (2, NULL), (3, 'Zoë')"
 ./start.sh > /dev/null &
 trap 'kill $!; wait; rm "$DB"' EXIT
