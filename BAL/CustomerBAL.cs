@@ -7,11 +7,11 @@ namespace BAL
     {
         public IEnumerable<Customer> Load()
         {
-            CustomerDAL ui = null;
+            CustomerDAL dal = null;
             try
             {
-                ui = new CustomerDAL();
-                return ui.Load();
+                dal = new CustomerDAL();
+                return dal.Load();
             }
             catch
             {
@@ -19,7 +19,7 @@ namespace BAL
             }
             finally
             {
-                ui = null;
+                dal = null;
             }
         }
     }

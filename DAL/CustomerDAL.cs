@@ -28,13 +28,13 @@ namespace DAL
                 dAd.Fill(dt);
                 foreach (DataRow row in dt.Rows)
                 {
-                    Customer t = new Customer();
+                    Customer customer = new Customer();
                     // Throws if a row's ID is not convertible to an int.
-                    t.ID = Convert.ToInt32(row["ID"]);
+                    customer.ID = Convert.ToInt32(row["ID"]);
                     // A null database value yields an empty string, not null.
-                    t.Name = row["Name"].ToString();
+                    customer.Name = row["Name"].ToString();
                    
-                    yield return t;
+                    yield return customer;
                 }
 
             }
