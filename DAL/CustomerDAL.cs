@@ -17,8 +17,7 @@ namespace DAL
         /// </summary>
         public IEnumerable<Customer> Load()
         {
-            var connString = this.ConnectionString;
-            var conn = new SqlConnection(connString);
+            var conn = new SqlConnection(this.ConnectionString);
             var dAd = new SqlDataAdapter("select * from Customer", conn);
             dAd.SelectCommand.CommandType = CommandType.Text;
             var dt = new DataTable();

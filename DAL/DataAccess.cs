@@ -20,8 +20,7 @@ namespace DAL
         /// </summary>
         protected int ExecuteNonQuery(DbCommand cmd)
         {
-            int result = cmd.ExecuteNonQuery();
-            return result;
+            return cmd.ExecuteNonQuery();
         }
         protected System.Data.IDataReader ExecuteReader(System.Data.Common.DbCommand cmd)
         {
@@ -39,8 +38,7 @@ namespace DAL
         /// </summary>
         protected object ExecuteScalar(System.Data.Common.DbCommand cmd)
         {
-            object result = cmd.ExecuteScalar();
-            return result;
+            return cmd.ExecuteScalar();
         }
     }
 }
