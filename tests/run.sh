@@ -10,11 +10,11 @@ url=http://127.0.0.1:$PORT/MyService.svc
 for i in $(seq 120); do curl -sf "$url/GetData" > /dev/null && break; sleep 1; done
 pass=0 fail=0
 check() {
-    got=$(curl -s "$url/$2")
-    if [ "$got" = "$3" ]; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "FAIL $1: $got"; fi
+    got=$(curl -s "$url/$1")
+    if [ "$got" = "$2" ]; then pass=$((pass + 1)); else fail=$((fail + 1)); echo "FAIL $1: $got"; fi
 }
-check GetData GetData '{"d":"Alex Sample"}'
+check GetData '{"d":"Alex Sample"}'
 c='{"__type":"Customer:#DAL","ID":'
-check GetCustomer GetCustomer "{\"d\":[${c}1,\"Name\":\"Ann\"},${c}2,\"Name\":\"\"},${c}3,\"Name\":\"Zoë\"}]}"
+check GetCustomer "{\"d\":[${c}1,\"Name\":\"Ann\"},${c}2,\"Name\":\"\"},${c}3,\"Name\":\"Zoë\"}]}"
 echo "$pass passed, $fail failed"
 [ $fail = 0 ]
